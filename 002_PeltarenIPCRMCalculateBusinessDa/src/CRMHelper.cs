@@ -245,12 +245,12 @@ namespace Peltaren.IP.CRM.CalculateBusinessDays
                 {
                     _tracingService.Trace("Create weekly working days calendar list");
                     lstWorkingWeeklyCalendar = new List<WorkingWeeklyCalendar>();
-                    // Only Effective entries become working days. Other subcodes, such as breaks
-                    // or time off, are ignored, so a weekday with no Effective entry in the window
+                    // Only Schedulable entries become working days. Other subcodes, such as breaks
+                    // or time off, are ignored, so a weekday with no Schedulable entry in the window
                     // is treated as non-working.
                     foreach (TimeInfo info in expandCalendarResponse.result)
                     {
-                        if (info.SubCode == SubCode.Effective)
+                        if (info.SubCode == SubCode.Schedulable)
                         {
                             newWeeklyCalendar = new WorkingWeeklyCalendar();
 
@@ -288,7 +288,7 @@ namespace Peltaren.IP.CRM.CalculateBusinessDays
                             newWeeklyCalendar.startingTime = new TimeSpan(startDate.Hour, startDate.Minute, startDate.Second);
                             _tracingService.Trace("End hour : " + endDate.Hour + " End minute : " + endDate.Minute + " End Seconds : " + endDate.Second);
                             newWeeklyCalendar.endingTime = new TimeSpan(endDate.Hour, endDate.Minute, endDate.Second);
-                            // A day with several Effective shifts produces one entry per shift, so
+                            // A day with several Schedulable shifts produces one entry per shift, so
                             // the same weekday can appear more than once in the list.
                             lstWorkingWeeklyCalendar.Add(newWeeklyCalendar);
                         }

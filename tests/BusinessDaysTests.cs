@@ -1,6 +1,7 @@
 using System;
 using System.Activities;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Xml.Linq;
 using Microsoft.Xrm.Sdk;
 using Peltaren.IP.CRM.CalculateBusinessDays;
@@ -81,6 +82,22 @@ namespace Tests
         {
             var error = Assert.Throws<InvalidPluginExecutionException>(() => BusinessDays(start, end, calendar: calendar, version: version));
             Assert.Equal(message, error.Message);
+        }
+
+        [Fact]
+        public void OldCrmVersionIsRefusedUnderACultureWithADecimalComma()
+        {
+            var culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                var error = Assert.Throws<InvalidPluginExecutionException>(() => BusinessDays("2026-12-01", "2026-12-31", version: "6.0.0.0"));
+                Assert.Equal("ValidateInput : Invalid CRM Version. This assembly only support CRM 2013 SP1+ versions", error.Message);
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+            }
         }
     }
 }

@@ -69,7 +69,7 @@ namespace Peltaren.IP.CRM.CalculateBusinessDays
                 // A null response leaves isValid at true, so the version check passes by default.
                 if (versionResponse != null)
                 {
-                    currentCRMVersion = Convert.ToDouble(versionResponse.Version.Substring(0, 3));
+                    currentCRMVersion = Convert.ToDouble(versionResponse.Version.Substring(0, 3), System.Globalization.CultureInfo.InvariantCulture);
                     _tracingService.Trace("CRM version : " + currentCRMVersion);
 
                     if (currentCRMVersion < requiredVersion)

@@ -320,7 +320,7 @@ namespace Peltaren.IP.CRM.CalculateBusinessDays
             // Durations are in minutes, and 1440 minutes make one day. Integer division drops
             // partial days, so a 2880-minute rule gives 2 days, and a 720-minute rule gives 0 but
             // still contributes its start date once.
-            long businessoffsymbol = 1440;
+            long minutesPerDay = 1440;
             long businessOffDays = 0;
             try
             {
@@ -334,7 +334,7 @@ namespace Peltaren.IP.CRM.CalculateBusinessDays
                     lstClosure = new List<DateTime>();
                     foreach (Entity item in holidayList.Entities)
                     {
-                        businessOffDays = (Convert.ToInt64(item["duration"]) / businessoffsymbol);
+                        businessOffDays = (Convert.ToInt64(item["duration"]) / minutesPerDay);
 
                         DateTime currentBusinessOffDate = ((DateTime)item["starttime"]).ToUniversalTime();
                         lstClosure.Add(currentBusinessOffDate);

@@ -72,9 +72,6 @@ namespace Peltaren.IP.CRM.CalculateBusinessDays
                 // set.
                 if (calendar.Get<EntityReference>(executionContext) != null)
                 {
-                    DateTime startingDate = startDate.Get<DateTime>(executionContext);
-                    DateTime endingDate = endDate.Get<DateTime>(executionContext);
-
                     inputParams = new Dictionary<string, object>();
 
                     DateTime dtStartDate = startDate.Get<DateTime>(executionContext);
